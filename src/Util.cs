@@ -1,0 +1,83 @@
+using UnityEngine;
+
+class Util : MonoBehaviour{
+	
+	public static Color NormalHack = new Color(0.101960786f, 0.101960786f, 0.2f);
+	
+	/// <summary>
+	/// Overwrites the passed array in place with a w×w Gaussian kernel; input values and h are
+	/// ignored and the array needs w×w elements.
+	/// </summary>
+	public static float[] BlurHeightData(float[] BlurHeightData, int w, int h){
+		
+		//BLUR
+		float BlurSigma = 1.0f; //1-12
+		int BlurMapWidth = w;
+		var WeightArr = BlurHeightData;
+        float r;
+        // Centre at w/2: for w=5 the centre is 2.5, so the kernel peak falls between cells.
+        var s = BlurMapWidth / 2.0f;
+        float sum = 0.0f;
+        for (int x = 0; x < BlurMapWidth; x++){
+            for (int y = 0; y < BlurMapWidth; y++){
+                int ArrayIndex = (x * BlurMapWidth) + y;
+                r = Mathf.Exp(-0.5f * (Mathf.Pow((y - s) / BlurSigma, 2.0f) + Mathf.Pow((x - s) / BlurSigma, 2.0f)))
+                         / (2.0f * 3.1415926536f * BlurSigma * BlurSigma);
+                WeightArr[ArrayIndex] = r;
+                sum += r;
+            }
+        }
+		
+        for (int x = 0; x < BlurMapWidth; ++x){
+            for (int y = 0; y < BlurMapWidth; ++y){
+                int ArrayIndex = (x * BlurMapWidth) + y;
+                // Dividing by the sum makes weights total 1, so blurring keeps overall brightness.
+                WeightArr[ArrayIndex] /= sum;
+            }
+        }
+		
+		return WeightArr;
+	}
+	
+	
+	/// <summary>
+	/// Last row and column are never written and stay default zero colour.
+	/// </summary>
+	public static Color[] HeightToNormal(float[] heightData, int w, int h){
+		Color[] colourData = new Color[w*h];
+		
+		for(int y = 0; y < h - 1; ++y) {
+		    for(int x = 0; x < w - 1; ++x) {
+		        int id = y * w + x;
+		        // x + w - 1 reaches into the next row; for x=0, w=4 it gives index y·4 + 3.
+		        int leftId = y * w + x + w - 1;
+		        int rightId = y * w + (x + 1) % w;
+		        int topId = ((y + 1) % h) * w + x;
+		        int bottomId = ((y + h - 1) % h) * w + x;
+		        float heightLeft = heightData[rightId];
+		        float heightRight = heightData[topId];
+		        float heightTop = heightData[leftId];
+		        float heightBottom = heightData[bottomId];
+		
+		        float nx = (-2.0f * (heightRight-heightBottom)) ; //dX
+		        float ny = -((heightLeft-heightTop)*2.0f) ; //dZ
+		        // A fixed z of 4 sets how steep the slopes look; larger values flatten the
+		        // normals.
+		        float nz = (1.0f*4.0f); //Y
+		
+		        Vector2 normalXZ = new Vector2(2.0f, 0.0f);
+		
+		        float normRatio = 1.0f/Mathf.Sqrt(nx*nx+ny*ny+nz*nz);
+		
+		        Color c = new Color();
+		        c[0] = 0.0f;
+		        // Components map from -1..1 into 0..1; channel 0 is always zero.
+		        c[1] = (nx*normRatio)*0.5f+0.5f;
+		        c[2] = (ny*normRatio)*0.5f+0.5f;
+		        c[3] = (nz*normRatio)*0.5f+0.5f;
+		        colourData[id] = c;
+		    }
+		}
+		return colourData;
+	}
+}
