@@ -39,8 +39,7 @@ public class PlayerInventoryTester_DELETE : MonoBehaviour {
 			inventory.SelectNext();
 		}
 		else if (Input.GetKeyDown (KeyCode.D)) {
-			// Logs "Next" though this key deletes.
-			Debug.Log ("Next");
+			Debug.Log ("Delete");
 			inventory.DeleteSelected();
 		}
 	}

@@ -41,16 +41,15 @@ class Util : MonoBehaviour{
 	
 	
 	/// <summary>
-	/// Last row and column are never written and stay default zero colour.
+	/// Every cell gets its normal; neighbours wrap around the edges.
 	/// </summary>
 	public static Color[] HeightToNormal(float[] heightData, int w, int h){
 		Color[] colourData = new Color[w*h];
 		
-		for(int y = 0; y < h - 1; ++y) {
-		    for(int x = 0; x < w - 1; ++x) {
+		for(int y = 0; y < h; ++y) {
+		    for(int x = 0; x < w; ++x) {
 		        int id = y * w + x;
-		        // x + w - 1 reaches into the next row; for x=0, w=4 it gives index y·4 + 3.
-		        int leftId = y * w + x + w - 1;
+		        int leftId = y * w + (x + w - 1) % w;
 		        int rightId = y * w + (x + 1) % w;
 		        int topId = ((y + 1) % h) * w + x;
 		        int bottomId = ((y + h - 1) % h) * w + x;
