@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +19,8 @@ public abstract class SceneTest {
 		PlayerLoop.Clear();
 		Scene.Build();
 	}
+
+	protected string[] Lines(string part) => log.ToString().Split('\n').Where(line => line.Contains(part)).ToArray();
 
 	protected static GameObject Find(string name) => GameObject.Find(name);
 
