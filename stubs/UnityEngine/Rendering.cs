@@ -47,7 +47,7 @@ namespace UnityEngine {
 		public Color GetColor(string name) => (Color)properties[name];
 
 		public override string ToString() =>
-			shader.name + string.Concat(properties.Select(p => " " + p.Key + "=" + (p.Value is Texture t ? t.name : p.Value))) + " offset=" + mainTextureOffset;
+			shader.name + string.Concat(properties.Select(p => " " + p.Key + "=" + (p.Value is Texture t ? t.name ?? t.width + "x" + t.height : p.Value))) + " offset=" + mainTextureOffset;
 	}
 
 	public class Shader : Object {
