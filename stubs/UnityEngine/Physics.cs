@@ -70,10 +70,10 @@ namespace UnityEngine {
 	}
 
 	public class Rigidbody : Component {
-		public Vector3 velocity;
-		public float mass = 1f;
+		internal Vector3 velocity;
 
-		public void AddForce(Vector3 force) => velocity += force * (Time.deltaTime / mass);
+		// A force over one frame, on a mass of 1.
+		public void AddForce(Vector3 force) => velocity += force * Time.deltaTime;
 	}
 
 	public struct Ray {
