@@ -94,6 +94,9 @@ namespace UnityEngine {
 
 		public static GameObject Find(string name) => all.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
 
+		// The components of type T on the objects active in the scene.
+		internal static List<T> Active<T>() => all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
+
 		public static GameObject[] FindGameObjectsWithTag(string tag) => all.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 
 		// Public List fields start empty, as Unity's serializer leaves them; a Transform type

@@ -97,13 +97,11 @@ namespace UnityEngine {
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Cast(ray, maxDistance, true, out hitInfo);
 
-		static List<T> Active<T>() => GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
-
 		// The nearest hit, passing over colliders that hold the ray's origin.
 		static bool Cast(Ray ray, float maxDistance, bool hitTriggers, out RaycastHit hit) {
 			hit = default;
 			N.Vector3 origin = ray.origin, direction = ray.direction;
-			foreach (Collider collider in Active<Collider>()) {
+			foreach (Collider collider in GameObject.Active<Collider>()) {
 				if (collider.isTrigger && !hitTriggers)
 					continue;
 				var (min, max) = collider.Bounds();
@@ -133,7 +131,7 @@ namespace UnityEngine {
 		// Gravity, motion, rest on the solid collider below with friction, then trigger messages.
 		internal static void Step() {
 			float dt = Time.deltaTime;
-			foreach (Rigidbody body in Active<Rigidbody>()) {
+			foreach (Rigidbody body in GameObject.Active<Rigidbody>()) {
 				Vector3 velocity = body.velocity;
 				velocity.y -= Gravity * dt;
 				body.transform.position += velocity * dt;
@@ -155,7 +153,7 @@ namespace UnityEngine {
 			}
 
 			var now = new HashSet<(Collider body, Collider trigger)>();
-			List<Collider> colliders = Active<Collider>();
+			List<Collider> colliders = GameObject.Active<Collider>();
 			foreach (Collider body in colliders.Where(c => c.GetComponent<Rigidbody>() != null))
 				foreach (Collider trigger in colliders.Where(c => c.isTrigger && c.gameObject != body.gameObject))
 					if (Overlap(body.Bounds(), trigger.Bounds()))
