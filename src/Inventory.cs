@@ -95,9 +95,8 @@ public class Inventory : MonoBehaviour {
 
 	private void CreateLayout(){
 		int slotCount = allSlots.Count;
-		// Integer division: slots beyond a whole number of columns are not laid out, and with
-		// fewer items than rowCount nothing is shown. rowCount must not be 0.
-		int colCount = slotCount / rowCount;
+		// Rounds up, so a last, partly filled column is laid out too. rowCount must not be 0.
+		int colCount = (slotCount + rowCount - 1) / rowCount;
 		
 		width = colCount * ( slotSize + 2*slotPaddingLeft);
 		height = rowCount * (slotSize + 2*slotPaddingTop);
@@ -113,6 +112,8 @@ public class Inventory : MonoBehaviour {
 				// Slots are taken row by row: with 2 rows and 3 columns, row 1 column 0 is index
 				// 3.
 				int iIndex = j + colCount*i;
+				if(iIndex >= slotCount)
+					break;
 				GameObject newSlot = allSlots[iIndex];
 				newSlot.name = "Slot" + iIndex;
 				

@@ -47,4 +47,14 @@ public class InventoryTests : SceneTest {
 		Scene.Play(1, KeyCode.D);
 		Assert.Equal(ItemType.NONE, Selection);
 	}
+
+	[Fact]
+	public void ItemsBeyondWholeColumnsAreLaidOutToo() {
+		Get<Inventory>("Inventory").rowCount = 2;
+		Scene.Play(1, KeyCode.Q);
+		Scene.Play(1, KeyCode.W);
+		Scene.Play(1, KeyCode.E);
+		Assert.Equal(new Vector3(4f, -40f, 0f), Find("Slot2").transform.localPosition);
+		Assert.Equal("Branch", Sprite(2));
+	}
 }
