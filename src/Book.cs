@@ -8,6 +8,7 @@ public class Book : Interactable {
 	public Inventory invetory;
 	public GameObject itemBook;
 	public float Scale = 1;
+	GameObject bookItem;
 	
 	public override bool OnTriggerInteraction(GameObject InventoryItem){
 		base.OnTriggerInteraction(InventoryItem);
@@ -18,9 +19,11 @@ public class Book : Interactable {
 	
 	protected override void OnTriggerEnter(Collider Other){
 		base.OnTriggerEnter (Other);
-		// A new book item is instantiated on every trigger entry, so walking in and out repeatedly
-		// adds one copy each time.
-		invetory.AddItem(GameObject.Instantiate(itemBook));
+		// The inventory gets one copy of the book, however often the volume is entered.
+		if(!bookItem){
+			bookItem = GameObject.Instantiate(itemBook);
+			invetory.AddItem(bookItem);
+		}
 	}
 	
 	protected override void OnTriggerExit(Collider Other){

@@ -50,5 +50,12 @@ public class InteractionTests : SceneTest {
 		Assert.Equal(new[] { "page1", "page2", "page2", "page1", "page0", "page0" }, keys.Select(Turn).ToArray());
 		Scene.Play(1, KeyCode.C);
 		Assert.Empty(GUI.drawn);
+
+		Find("Book").transform.position = Vector3.up * 50f;
+		Scene.Play(1);
+		Find("Book").transform.position = Vector3.up;
+		Scene.Play(1);
+		Assert.Equal(2, Lines("Entered Volume").Length);
+		Assert.Null(Find("Slot1"));
 	}
 }
