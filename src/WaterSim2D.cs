@@ -76,11 +76,10 @@ public class WaterSim2D : MonoBehaviour {
             if (hit.collider == GetComponent<Collider>())
             {
                 // textureCoord needs a MeshCollider; other collider types give zero here. A
-                // coordinate of exactly 1 scales to Sim_W or Sim_H and indexes past the row or
-                // buffer.
+                // coordinate of exactly 1 is kept on the last cell of its row or column.
                 Point = hit.textureCoord;
-                Point.x *= Sim_W;
-                Point.y *= Sim_H;
+                Point.x = Mathf.Min(Point.x * Sim_W, Sim_W - 1);
+                Point.y = Mathf.Min(Point.y * Sim_H, Sim_H - 1);
 
                 int Per = (int)Point.y * Sim_W + (int)Point.x;
                 BufThisFrame[Per] = strength;
@@ -104,7 +103,8 @@ public class WaterSim2D : MonoBehaviour {
     {
         // Grid size, damping and step delay come from the manager and replace the field defaults,
         // so buffers must be allocated only after this.
-        WaterSim2DManager manager = GameObject.Find("WaterSimulationManager").GetComponent<WaterSim2DManager>();
+        GameObject managerObject = GameObject.Find("WaterSimulationManager");
+        WaterSim2DManager manager = managerObject ? managerObject.GetComponent<WaterSim2DManager>() : null;
         
         if (!manager)
             return;
@@ -167,7 +167,7 @@ public class WaterSim2D : MonoBehaviour {
         HeightMap.SetPixels(HeightMapData);
 		HeightMap.Apply();
 		
-        if(CausticProjection)
+        if(CausticProjection && LinkedProjector)
         {
 	        LightMap.SetPixels(LightingData);
 	        LightMap.Apply();
@@ -181,11 +181,20 @@ public class WaterSim2D : MonoBehaviour {
     
     void Update()
     {
-        // Cycles the caustic frames one per rendered frame; the list must hold at least 30
-        // textures, and a projector child must exist even when CausticProjection is off.
+        // A click is read here, as the button-down lasts one rendered frame and a frame may
+        // have no physics tick.
+        if (init && Input.GetMouseButtonDown(0))
+        {
+            FireRay(Camera.main.ScreenPointToRay(Input.mousePosition));
+        }
+        
+        // Cycles the caustic frames one per rendered frame, through all the list holds, when
+        // there is a projector child.
+        if (!LinkedProjector)
+            return;
         LinkedProjector.material.SetTexture("_CausticTex", CausticTextureFrames[CausticIndex]);
         CausticIndex++;
-        if (CausticIndex >= 30)
+        if (CausticIndex >= CausticTextureFrames.Count)
             CausticIndex = 0;
     }
     
@@ -199,11 +208,6 @@ public class WaterSim2D : MonoBehaviour {
 			return;
 		}
 		
-        if (Input.GetMouseButtonDown(0))
-        {
-            FireRay(Camera.main.ScreenPointToRay(Input.mousePosition));
-        }
-        
         // True while a splash is still above the fade threshold.
         bool WaveIsMin = (CurrentIteration < NumberOfIterationsBeforeMin);
         if (PointActive && !WaveIsMin)

@@ -32,10 +32,9 @@ public class WaterSim2DManager : MonoBehaviour{
 		for(int i=0; i<WaterSimGameObjects.Count; i++)
 		{
 			WaterSim2D script = WaterSimGameObjects[i].GetComponent<WaterSim2D>();
-			// Stops registering at the first object without a WaterSim2D, so later entries in the
-			// list are ignored.
+			// Objects without a WaterSim2D are skipped.
 			if(!script)
-				return;
+				continue;
 			
 			WaterSimScripts.Add(script);
 		}

@@ -36,6 +36,21 @@ public class WaterTests : SceneTest {
 	}
 
 	[Fact]
+	public void WithoutAProjectorAndPastAListedObjectWithoutWaterTheCubesRayStillSplashes() {
+		Get<WaterSim2DManager>("WaterSimulationManager").WaterSimGameObjects.Insert(0, Find("Player"));
+		Find("Projector").transform.SetParent(null);
+		Scene.Play(4);
+		Assert.NotEqual(0, Moved(Map("_HeightMap")));
+	}
+
+	[Fact]
+	public void TheProjectorCyclesThroughFewerThan30CausticFrames() {
+		Get<WaterSim2D>("Water").CausticTextureFrames.RemoveRange(3, 27);
+		Scene.Play(4);
+		Assert.Equal("caustic0", Get<Projector>("Projector").material.GetTexture("_CausticTex").name);
+	}
+
+	[Fact]
 	public void HeightToNormalGivesFlatWaterTheFlatNormalAndARaisedCellAMirroredPattern() {
 		Assert.All(Util.HeightToNormal(new float[25], 5, 5), normal => Assert.Equal(FlatNormal, normal));
 		float[] raised = new float[25];
