@@ -15,8 +15,8 @@ class Util : MonoBehaviour{
 		int BlurMapWidth = w;
 		var WeightArr = BlurHeightData;
         float r;
-        // Centre at w/2: for w=5 the centre is 2.5, so the kernel peak falls between cells.
-        var s = BlurMapWidth / 2.0f;
+        // Centre at (w-1)/2: for w=5 the centre is cell 2, so the kernel is symmetric.
+        var s = (BlurMapWidth - 1) / 2.0f;
         float sum = 0.0f;
         for (int x = 0; x < BlurMapWidth; x++){
             for (int y = 0; y < BlurMapWidth; y++){
