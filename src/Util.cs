@@ -53,13 +53,13 @@ class Util : MonoBehaviour{
 		        int rightId = y * w + (x + 1) % w;
 		        int topId = ((y + 1) % h) * w + x;
 		        int bottomId = ((y + h - 1) % h) * w + x;
-		        float heightLeft = heightData[rightId];
-		        float heightRight = heightData[topId];
-		        float heightTop = heightData[leftId];
+		        float heightRight = heightData[rightId];
+		        float heightTop = heightData[topId];
+		        float heightLeft = heightData[leftId];
 		        float heightBottom = heightData[bottomId];
 		
-		        float nx = (-2.0f * (heightRight-heightBottom)) ; //dX
-		        float ny = -((heightLeft-heightTop)*2.0f) ; //dZ
+		        float nx = (-2.0f * (heightTop-heightBottom)) ; //dX
+		        float ny = -((heightRight-heightLeft)*2.0f) ; //dZ
 		        // A fixed z of 4 sets how steep the slopes look; larger values flatten the
 		        // normals.
 		        float nz = (1.0f*4.0f); //Y
