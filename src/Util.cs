@@ -22,7 +22,7 @@ class Util : MonoBehaviour{
             for (int y = 0; y < BlurMapWidth; y++){
                 int ArrayIndex = (x * BlurMapWidth) + y;
                 r = Mathf.Exp(-0.5f * (Mathf.Pow((y - s) / BlurSigma, 2.0f) + Mathf.Pow((x - s) / BlurSigma, 2.0f)))
-                         / (2.0f * 3.1415926536f * BlurSigma * BlurSigma);
+                         / (2.0f * Mathf.PI * BlurSigma * BlurSigma);
                 WeightArr[ArrayIndex] = r;
                 sum += r;
             }

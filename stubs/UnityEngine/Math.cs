@@ -78,6 +78,7 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
+		public const float PI = MathF.PI;
 		public static float Abs(float f) => Math.Abs(f);
 		public static float Min(float a, float b) => Math.Min(a, b);
 		public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
