@@ -122,9 +122,9 @@ public class ChunkLoadingScript : MonoBehaviour
 		
 		// Three chunks spaced 10 units apart keep one chunk on each side of the starting ground;
 		// list order runs left to right.
-		Chunks.Add((GameObject)Instantiate(GroundPrefab, FindResult.transform.position - (Vector3.right * 10.0f), Quaternion.Euler(90.0f, 0.0f, 0.0f)));
+		Chunks.Add(Instantiate(GroundPrefab, FindResult.transform.position - (Vector3.right * 10.0f), Quaternion.Euler(90.0f, 0.0f, 0.0f)));
 		Chunks.Add(FindResult);
-		Chunks.Add((GameObject)Instantiate(GroundPrefab, FindResult.transform.position + (Vector3.right * 10.0f), Quaternion.Euler(90.0f, 0.0f, 0.0f)));
+		Chunks.Add(Instantiate(GroundPrefab, FindResult.transform.position + (Vector3.right * 10.0f), Quaternion.Euler(90.0f, 0.0f, 0.0f)));
 		
 		PreviousPosition = Player.transform.position;
     }
@@ -177,7 +177,7 @@ public class ChunkLoadingScript : MonoBehaviour
 						// keeping the count at three and the list ordered left to right.
 						Destroy(Chunks[0]);
 						Chunks.RemoveAt(0);
-						Chunks.Add((GameObject)Instantiate(GroundPrefab, GroundObject.transform.position + (Vector3.right * 10.0f), Quaternion.Euler(90.0f, 0.0f, 0.0f)));
+						Chunks.Add(Instantiate(GroundPrefab, GroundObject.transform.position + (Vector3.right * 10.0f), Quaternion.Euler(90.0f, 0.0f, 0.0f)));
 					}
 					// Moving left.
 					else if(!IsMovingRight && Player.transform.position.x > GroundObject.transform.position.x)
@@ -188,7 +188,7 @@ public class ChunkLoadingScript : MonoBehaviour
 						// preserving left-to-right order.
 						Destroy(Chunks[Chunks.Count - 1]);
 						Chunks.RemoveAt(Chunks.Count-1);
-						Chunks.Insert(0, (GameObject)Instantiate(GroundPrefab, GroundObject.transform.position + (Vector3.left * 10.0f), Quaternion.Euler(90.0f, 0.0f, 0.0f)));
+						Chunks.Insert(0, Instantiate(GroundPrefab, GroundObject.transform.position + (Vector3.left * 10.0f), Quaternion.Euler(90.0f, 0.0f, 0.0f)));
 					}
 				}
 			}

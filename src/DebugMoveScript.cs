@@ -54,7 +54,7 @@ public class DebugMoveScript : MonoBehaviour {
 		currentFrameDelay++;
 		if(bMoved && currentFrameDelay > frameDelayMax){
 			currentFrameDelay = 0;
-			GameObject go = (GameObject)Instantiate(decal_snow, this.transform.position, decal_snow.transform.rotation);
+			GameObject go = Instantiate(decal_snow, this.transform.position, decal_snow.transform.rotation);
 			// Copies must have MasterHack cleared or DecalDestroy never expires them; the prefab
 			// keeps it true and persists.
 			go.GetComponent<DecalDestroy>().MasterHack = false;

@@ -52,7 +52,7 @@ public class MovementScript : MonoBehaviour {
 		{
 			currentFrameDelay = 0;
 			//instantiate snow decal here
-			var snowDecal = (GameObject)Instantiate(decal_snow, transform.position,decal_snow.transform.rotation);
+			var snowDecal = Instantiate(decal_snow, transform.position,decal_snow.transform.rotation);
 			// Copies start with MasterHack off so DecalDestroy treats them differently from the
 			// template object.
 			snowDecal.GetComponent<DecalDestroy>().MasterHack = false;

@@ -20,15 +20,15 @@ public class PlayerInventoryTester_DELETE : MonoBehaviour {
 		//not using the mouse input right now
 		if (Input.GetKeyDown (KeyCode.Q)) {
 			Debug.Log ("Adding Flower");
-			inventory.AddItem(Instantiate(itemFlower) as GameObject);
+			inventory.AddItem(Instantiate(itemFlower));
 		}
 		else if (Input.GetKeyDown (KeyCode.W)) {
 			Debug.Log ("Adding Knife");
-			inventory.AddItem(Instantiate(itemKnife) as GameObject);
+			inventory.AddItem(Instantiate(itemKnife));
 		}
 		else if (Input.GetKeyDown (KeyCode.E)) {
 			Debug.Log ("Adding Branch");
-			inventory.AddItem(Instantiate(itemBranch) as GameObject);
+			inventory.AddItem(Instantiate(itemBranch));
 		}
 		else if (Input.GetKeyDown (KeyCode.O)) {
 			Debug.Log ("Prev");
