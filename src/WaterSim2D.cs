@@ -209,8 +209,8 @@ public class WaterSim2D : MonoBehaviour {
 		}
 		
         // True while a splash is still above the fade threshold.
-        bool WaveIsMin = (CurrentIteration < NumberOfIterationsBeforeMin);
-        if (PointActive && !WaveIsMin)
+        bool WaveAboveMin = (CurrentIteration < NumberOfIterationsBeforeMin);
+        if (PointActive && !WaveAboveMin)
         {
             PointActive = false;
         }
@@ -219,7 +219,7 @@ public class WaterSim2D : MonoBehaviour {
         // inside the step.
         if (FrameCount > FrameDelay)
         {
-            if (WaveIsMin && PointActive)
+            if (WaveAboveMin && PointActive)
             {
                 ++CurrentIteration;
 
